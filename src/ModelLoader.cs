@@ -73,7 +73,7 @@ public class ModelLoader : MonoBehaviour
         model = Importer.LoadFromFile(path);
         model.transform.SetParent(wrapper.transform);
 
-        //might need to rotate model if loaded
+        //ResetWrapper cleared the view flags
 
         if (flag2){
             model.transform.Rotate(0f, 0f, -90f);
@@ -106,6 +106,7 @@ public class ModelLoader : MonoBehaviour
     /// </summary>
     private void ResetWrapper()
     {
+        flag1 = flag2 = false;
         if (wrapper != null)
         {
             foreach (Transform child in wrapper.transform)

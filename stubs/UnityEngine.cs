@@ -23,7 +23,7 @@ public class GameObject
         return scene.FindLast(found => found.name == name);
     }
 
-    public T AddComponent<T>() where T : MonoBehaviour, new()
+    public T AddComponent<T>() where T : new()
     {
         T component = new T();
         typeof(T).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
