@@ -52,10 +52,8 @@ public class ModelLoader : MonoBehaviour
  
         // Only the last URL segment names the local file, so two URLs ending in the same file name
         // share one cached copy.
-        string url_name = url_split[(url_split.Length-1)];
-        string fileLocalPath = filePath + url_name;      //file with .gltf at the end
-
-        return fileLocalPath;
+        string url_name = url_split[url_split.Length-1];
+        return filePath + url_name;      //file with .gltf at the end
     }
 
     public void LoadModel(string path)
