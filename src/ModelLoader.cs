@@ -11,8 +11,8 @@ public class ModelLoader : MonoBehaviour
     private string filePath;
     private GameObject model;
 
-    bool flag1 = false;
-    bool flag2 = false;
+    bool topView = false;
+    bool sideView = false;
 
     string urls = "https://raw.githubusercontent.com/KhronosGroup/glTF-Sample-Models/master/2.0/CesiumMilkTruck/glTF-Embedded/CesiumMilkTruck.gltf";
 
@@ -73,14 +73,14 @@ public class ModelLoader : MonoBehaviour
 
         //ResetWrapper cleared the view flags
 
-        if (flag2){
+        if (sideView){
             model.transform.Rotate(0f, 0f, -90f);
-            flag2 = false;
+            sideView = false;
         }
     
-        if (flag1){
+        if (topView){
             model.transform.Rotate(0f, -270f, 0);
-            flag1 = false;
+            topView = false;
         }
         
     }
@@ -104,7 +104,7 @@ public class ModelLoader : MonoBehaviour
     /// </summary>
     private void ResetWrapper()
     {
-        flag1 = flag2 = false;
+        topView = sideView = false;
         if (wrapper != null)
         {
             foreach (Transform child in wrapper.transform)
@@ -117,20 +117,20 @@ public class ModelLoader : MonoBehaviour
     public void TopView(){
 
         // fix side view before executing
-        if(flag2){
+        if(sideView){
             model.transform.Rotate(0f, 0f, -90f);
-            flag2 = false;
+            sideView = false;
         }
 
-        if (!flag1){     
-            // flag1 records that the 270 degree Y turn is applied; the else branch turns back by
+        if (!topView){     
+            // topView records that the 270 degree Y turn is applied; the else branch turns back by
             // the same amount, so calling TopView twice returns to the start pose.
             model.transform.Rotate(0f, 270f, 0);
-            flag1 = true;
+            topView = true;
         }
         else{
             model.transform.Rotate(0f, -270f, 0);
-            flag1 = false;
+            topView = false;
         }
         
     }
@@ -138,18 +138,18 @@ public class ModelLoader : MonoBehaviour
     public void SideView(){
 
         //fix top view before executing 
-        if(flag1){
+        if(topView){
             model.transform.Rotate(0f, -270f, 0);
-            flag1 = false;
+            topView = false;
         }
 
-        if (!flag2){     
+        if (!sideView){     
             model.transform.Rotate(0f, 0f, 90f);
-            flag2 = true;
+            sideView = true;
         }
         else{
             model.transform.Rotate(0f, 0f, -90f);
-            flag2 = false;
+            sideView = false;
         }
     }
 }
