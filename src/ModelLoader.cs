@@ -14,7 +14,7 @@ public class ModelLoader : MonoBehaviour
     bool topView = false;
     bool sideView = false;
 
-    string urls = "https://raw.githubusercontent.com/KhronosGroup/glTF-Sample-Models/master/2.0/CesiumMilkTruck/glTF-Embedded/CesiumMilkTruck.gltf";
+    string truckUrl = "https://raw.githubusercontent.com/KhronosGroup/glTF-Sample-Models/master/2.0/CesiumMilkTruck/glTF-Embedded/CesiumMilkTruck.gltf";
 
     // Start is called before the first frame update
     void Start()
@@ -67,7 +67,7 @@ public class ModelLoader : MonoBehaviour
     {
         ResetWrapper();
         
-        string path = GetFilePath(urls);
+        string path = GetFilePath(truckUrl);
         model = Importer.LoadFromFile(path);
         model.transform.SetParent(wrapper.transform);
 
